@@ -45,21 +45,11 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        bool playing;
-        float startTime;
 
-        /// <summary>
-        /// A clip that does not loop stops playing once its length has passed.
-        /// </summary>
-        public bool isPlaying => playing && (loop || Time.time - startTime < clip.length);
+        // No sound output: playing and stopping change nothing that can be read.
+        public void Play() { }
 
-        public void Play()
-        {
-            playing = true;
-            startTime = Time.time;
-        }
-
-        public void Stop() => playing = false;
+        public void Stop() { }
     }
 
     public class ParticleSystem : Component
