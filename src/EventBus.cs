@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// Static event bus: Publish hands an event to every handler subscribed to its type, in the order
-/// subscribed, and to no other.
+/// subscribed, and to no other, until the handler is unsubscribed.
 /// </summary>
 public static class EventBus
 {
@@ -14,6 +14,11 @@ public static class EventBus
     public static void Subscribe<T>(Action<T> handler)
     {
         Subscribers<T>.handlers += handler;
+    }
+
+    public static void Unsubscribe<T>(Action<T> handler)
+    {
+        Subscribers<T>.handlers -= handler;
     }
 
     public static void Publish<T>(T e)

@@ -23,6 +23,12 @@ public class WeaponBase : MonoBehaviour
         EventBus.Subscribe<StandardEvents.OnShootSwitchEvent>(SwitchShootingStatus);
     }
 
+    protected virtual void OnDestroy()
+    {
+        EventBus.Unsubscribe<StandardEvents.AimDirectionEvent>(SetRotation);
+        EventBus.Unsubscribe<StandardEvents.OnShootSwitchEvent>(SwitchShootingStatus);
+    }
+
     // Start is called before the first frame update
     protected virtual void Start()
     {
