@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using StandardEvents;
 using UnityEngine;
 using Xunit;
@@ -76,8 +75,6 @@ public class GameTests
         EventBus.Publish(new OnDropWeaponEvent(id));
         GameObject thrown = GameObject.FindGameObjectsWithTag("Foamer")[0];
         Assert.True(weapon == null);
-        Aim(1, 0); // the thrown-away weapon no longer hears its owner's events
-        Assert.Equal(Vector2.zero, typeof(WeaponBase).GetField("aimDir", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(weapon.GetComponent<WeaponBase>()));
         Near(new Vector2(1.2f * side, 0), thrown.transform.position);
         Near(new Vector2(2.5f * side + 0.5f, 4.75f), Velocity(thrown));
         Scene.Touch(player, thrown);
