@@ -18,15 +18,15 @@ public class SendsOnContact : MonoBehaviour
         {
             // The direction is put into this portal's local frame so the turn works whatever the
             // angles of both portals.
-            Vector2 temp = Unrotate(collision.gameObject.GetComponent<Rigidbody2D>().velocity.normalized);
+            Vector2 localDir = Unrotate(collision.gameObject.GetComponent<Rigidbody2D>().velocity.normalized);
             // Flipping local y mirrors the direction, so foam leaves the far side as if it went
             // straight through.
-            Vector2 temp2 = new Vector2(temp.x, -temp.y);
+            Vector2 mirroredDir = new Vector2(localDir.x, -localDir.y);
             collision.gameObject.transform.position =
-                    Rotate(temp2) + (Vector2)DestObj.transform.position;
+                    Rotate(mirroredDir) + (Vector2)DestObj.transform.position;
             // Speed is kept: only the direction changes.
-            Vector2 temp4 = new Vector2(temp.x, -temp.y).normalized * collision.gameObject.GetComponent<Rigidbody2D>().velocity.magnitude;
-            collision.gameObject.GetComponent<Rigidbody2D>().velocity = Rotate(temp4);
+            Vector2 localVelocity = new Vector2(localDir.x, -localDir.y).normalized * collision.gameObject.GetComponent<Rigidbody2D>().velocity.magnitude;
+            collision.gameObject.GetComponent<Rigidbody2D>().velocity = Rotate(localVelocity);
             if (reverse)
             {
                 // reverse sends the foam back the way it came from the destination.
