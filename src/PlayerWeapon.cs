@@ -13,7 +13,7 @@ public class PlayerWeapon : MonoBehaviour
 
     public float throwForce = 2.5f;
     public float pickUpCD = 1f;
-    float LastPickUpTime;
+    float pickUpCooldownLeft;
 
     private void Awake()
     {
@@ -32,9 +32,9 @@ public class PlayerWeapon : MonoBehaviour
     {
         // The cooldown counts down to just below zero and then stops changing; any value at or
         // under zero allows pickup.
-        if (LastPickUpTime >= 0)
+        if (pickUpCooldownLeft >= 0)
         {
-            LastPickUpTime -= Time.deltaTime;
+            pickUpCooldownLeft -= Time.deltaTime;
         }
     }
 
@@ -46,7 +46,7 @@ public class PlayerWeapon : MonoBehaviour
             // fields, so the two are separate objects.
             if (collision.gameObject.CompareTag("Foamer") || collision.gameObject.CompareTag("Vacuum"))
             {
-                if (LastPickUpTime <= 0)
+                if (pickUpCooldownLeft <= 0)
                 {
                     if (collision.gameObject.CompareTag("Foamer"))
                     {
@@ -115,7 +115,7 @@ public class PlayerWeapon : MonoBehaviour
                 currWeapon = null;
                 // Blocks picking up again for pickUpCD seconds so the item just thrown is not
                 // grabbed back at once.
-                LastPickUpTime = pickUpCD;
+                pickUpCooldownLeft = pickUpCD;
             }
         }
     }
