@@ -60,7 +60,7 @@ public class FoamerWeapon : WeaponBase
             }
             // The bullet flies along the nozzle's offset from the weapon centre, which follows the
             // turned sprite rather than aimDir.
-            newBullet.GetComponent<Rigidbody2D>().velocity = ((Vector2)(nozzle.transform.position - transform.position).normalized * finalSpeed);
+            newBullet.GetComponent<Rigidbody2D>().velocity = (nozzle.transform.position - transform.position).normalized * finalSpeed;
             if (owner.GetComponent<Rigidbody2D>() != null)
             {
                 if (owner.GetComponent<PlayerController>() != null)
@@ -125,7 +125,7 @@ public class FoamerWeapon : WeaponBase
             shootAudio.Play();
         }
         //continue playing loop only when startup sfx has finished
-        if ((shooting && playedStartupSound && !playedLoopSound))
+        if (shooting && playedStartupSound && !playedLoopSound)
         {
             // The loop starts 0.05s before the start clip ends so there is no silent gap between
             // them.

@@ -89,7 +89,7 @@ public class VacuumWeapon : WeaponBase
             GetComponent<AudioSource>().Play();
         }
         //continue playing loop only when startup sfx has finished
-        if ((shooting && playedStartupSound && !playedLoopSound))
+        if (shooting && playedStartupSound && !playedLoopSound)
         {
             if (Time.time - timeSinceStartSound >= startSoundLength - 0.05f)
             {
